@@ -128,7 +128,7 @@ public class line_hind : MonoBehaviour {
     }
    
     void Update() {
-        if (Input.touchCount > 0 && multi_controller.current.ballInHand && multi_controller.current.GameStatus == WhoseMove.None) {
+        if (Input.touchCount > 0 && multi_controller.current.ballInHand && multi_controller.current.GameStatus == GameState.Playing) {
             // On a stationary touch, draw keeps its previous value.
             if(Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(0).phase == TouchPhase.Began) {
                 draw = true;

@@ -10,7 +10,7 @@ public class line_point : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        this.transform.position = DrawLine.waypoints[0];
+        this.transform.position = line_hind.waypoints[0];
         nextWayPoint++;
 
     }

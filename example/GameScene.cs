@@ -1,0 +1,11 @@
+// The "game" scene's objects.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static void BuildGame()
+	{
+		Persistent();
+
+	}
+}

@@ -1,0 +1,8 @@
+public enum GameState
+{
+	Playing,
+	BlockedGame,
+	GameOver,
+	Win,
+	Tutorial
+}

@@ -48,8 +48,8 @@ namespace Spine.Unity
 	{
 		public string startingAnimation;
 		public bool startingLoop;
-		Skeleton skeleton;
-		AnimationState state;
+		[NonSerialized] Skeleton skeleton;
+		[NonSerialized] AnimationState state;
 		public Skeleton Skeleton { get { return skeleton ?? (skeleton = new Skeleton()); } }
 		public AnimationState AnimationState { get { return state ?? (state = new AnimationState()); } }
 

@@ -17,7 +17,7 @@ namespace UnityEngine
 			copy.name = source.name + "(Clone)";
 			foreach (KeyValuePair<Object, Object> pair in map)
 				if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
-			if (parent != null) copy.transform.SetParent(parent, false);
+			if (parent != null) { copy.transform.parentT = parent; parent.children.Add(copy.transform); }
 			if (position.HasValue) copy.transform.position = position.Value;
 			if (rotation.HasValue) copy.transform.rotation = rotation.Value;
 			Engine.Refresh(copy);

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using Facebook.Unity;
 using GameSparks;
 using UnityEngine;
@@ -24,7 +25,7 @@ public static class Program
 		}
 		PlayerPrefs.FilePath = Environment.GetEnvironmentVariable("PREFS");
 		Scenes.Register();
-		Host.LoadScene(args.Length > 0 ? args[0] : "menu");
+		Run("load " + (args.Length > 0 ? args[0] : "menu"));
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{
@@ -43,9 +44,11 @@ public static class Program
 	public static void Run(string line)
 	{
 		string[] w = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+		if (w[0] == "tap" || w[0] == "set" || w[0] == "show")
+			w = Regex.Matches(line, "\"([^\"]*)\"|\\S+").Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Value).ToArray();
 		switch (w[0])
 		{
-			case "load": Host.LoadScene(w[1]); break;
+			case "load": Host.LoadScene(w[1]); Host.Frame(); break;
 			case "wait": Host.Run(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
 			case "focus": Host.Focus(true); break;
 			case "tap": Tap(w); break;
@@ -128,6 +131,13 @@ public static class Program
 		if (text != null) sb.Append(" text \"" + text.text + "\"");
 		if (tmp != null) sb.Append(" text \"" + tmp.text + "\"");
 		if (image != null && (image.overrideSprite ?? image.sprite) != null) sb.Append(" sprite " + (image.overrideSprite ?? image.sprite).name);
+		if (image != null && image.fillAmount < 1f) sb.Append(" fill " + image.fillAmount.ToString("0.00"));
+		Spine.Unity.SkeletonGraphic skeleton = t.GetComponent<Spine.Unity.SkeletonGraphic>();
+		if (skeleton != null) sb.Append(" skin " + skeleton.Skeleton.Skin + " anim " + skeleton.AnimationState.Current);
+		CanvasGroup group = t.GetComponent<CanvasGroup>();
+		if (group != null) sb.Append(" alpha " + group.alpha + (group.interactable ? "" : " not interactable"));
+		Button button = t.GetComponent<Button>();
+		if (button != null && !button.interactable) sb.Append(" not interactable");
 		sb.AppendLine();
 		foreach (Transform child in t) sb.Append(Show(child, indent + "  "));
 		return sb.ToString();

@@ -1,6 +1,7 @@
 // Stand-in for the game's online backend SDK (a game's server is not rebuilt): the Facebook connect succeeds
-// while Facebook is logged in with that token, events are kept (Backend.Events) and succeed, and the social
-// leaderboard answers the entries that the host added (Backend.Leaderboard).
+// while Facebook is logged in with that token and the host has not set the backend offline (Backend.HostOffline),
+// events are kept (Backend.Events) and succeed, and the social leaderboard answers the entries that the host
+// added (Backend.Leaderboard).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,7 +20,11 @@ namespace GameSparks
 		/// <summary>Host side: the leaderboard's entries, best first.</summary>
 		public static readonly List<LeaderboardDataResponse._LeaderboardData> Leaderboard = new List<LeaderboardDataResponse._LeaderboardData>();
 
-		static Backend() { Host.OnReset += () => { Events.Clear(); Leaderboard.Clear(); }; }
+		/// <summary>Host side: the backend cannot be reached, so a connect fails. Connects counts the tries.</summary>
+		public static bool HostOffline;
+		public static int Connects;
+
+		static Backend() { Host.OnReset += () => { Events.Clear(); Leaderboard.Clear(); HostOffline = false; Connects = 0; }; }
 
 		public static void AddEntry(string userName, string facebookId, long maxLevel)
 		{
@@ -93,7 +98,8 @@ namespace GameSparks.Api.Requests
 		public FacebookConnectRequest SetAccessToken(string accessToken) { token = accessToken; return this; }
 		public void Send(Action<AuthenticationResponse> callback)
 		{
-			bool ok = FB.IsLoggedIn && AccessToken.CurrentAccessToken != null && AccessToken.CurrentAccessToken.TokenString == token;
+			Backend.Connects++;
+			bool ok = !Backend.HostOffline && FB.IsLoggedIn && AccessToken.CurrentAccessToken != null && AccessToken.CurrentAccessToken.TokenString == token;
 			callback(new AuthenticationResponse { Errors = ok ? null : Errors.Of("invalid access token") });
 		}
 	}

@@ -61,9 +61,9 @@ public class CC_Remote : MonoBehaviour
     {
         Debug.Log("xem lai");
         Debug.Log(string.Compare(Application.version, version, true));
-        // This compares strings, not numbers, ignoring case: "1.10" sorts before "1.9", so an app
-        // at 1.10 still gets the popup when version is 1.9.
-        if( string.Compare(Application.version, version, true) < 0)
+        // Compares as versions, part by part: an app at 1.9 gets the popup when version is 1.10,
+        // and an app at 1.10 does not when version is 1.9.
+        if( new System.Version(Application.version) < new System.Version(version))
         {
             PopUpdate.SetActive(true);            
         }

@@ -246,7 +246,7 @@ public class MenuManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// A stored flag of 1 marks a pack as bought. The loop removes its id from the rotation; ids 5,
+    /// A stored flag of 1 marks a pack as bought, and its id leaves the rotation; ids 5,
     /// 1, 2 and 3 match best_combo, special_0, special_1 and special_2, and flagFB removes id 7.
     /// </summary>
     public void CheckIDSpecial()
@@ -268,29 +268,8 @@ public class MenuManager : MonoBehaviour
         }
 
 
-        for (int i = 0; i < lstIdSpecial.Count; i++)
-        {
-            if (_comboBest == 1 && lstIdSpecial[i] == 5)
-            {
-                lstIdSpecial.Remove(i);
-            }
-            if (_staterpack == 1 && lstIdSpecial[i] == 1)
-            {
-                lstIdSpecial.Remove(i);
-            }
-            if (_greatpack == 1 && lstIdSpecial[i] == 2)
-            {
-                lstIdSpecial.Remove(i);
-            }
-            if (_superpack == 1 && lstIdSpecial[i] == 3)
-            {
-                lstIdSpecial.Remove(i);
-            }
-            if (PlayerPrefs.GetInt("flagFB") == 1)
-            {
-                lstIdSpecial.Remove(7);
-            }
-        }
+        lstIdSpecial.RemoveAll(id => (_comboBest == 1 && id == 5) || (_staterpack == 1 && id == 1)
+            || (_greatpack == 1 && id == 2) || (_superpack == 1 && id == 3) || (PlayerPrefs.GetInt("flagFB") == 1 && id == 7));
     }
 
     public void HideButtonNextPre()
@@ -323,7 +302,7 @@ public class MenuManager : MonoBehaviour
         }
         else
         {
-            btnNext.interactable = true;
+            btnPre.interactable = true;
         }
         if (idOpenSpecial == 10)
         {
@@ -331,7 +310,7 @@ public class MenuManager : MonoBehaviour
         }
         else
         {
-            btnPre.interactable = true;
+            btnNext.interactable = true;
         }
         // Each banner id opens its own shop page; ids 8, 9 and 10 open SpecialDeal, BestValue and
         // GoldSub.

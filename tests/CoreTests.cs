@@ -96,6 +96,7 @@ public class CoreTests : GameTest
 		PlayerPrefs.SetInt("lastday", DateTime.Now.DayOfYear % 365 + 1);
 		PlayerPrefs.SetInt("NumclickAd", 4);
 		PlayerPrefs.SetFloat("timeCountMission", 3720f);
+		PlayerPrefs.SetInt("NEWDAY", DateTime.Now.DayOfYear);
 		Load("menu");
 		Assert.Equal(0, PlayerPrefs.GetInt("NumclickAd"));
 		Assert.Equal(DateTime.Now.DayOfYear, PlayerPrefs.GetInt("lastday"));

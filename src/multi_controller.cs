@@ -723,6 +723,12 @@ public class multi_controller : MonoBehaviour
 		{
 			StopDown = true;
 		}
+		if (!PreOver && GetMinPosi() <= MyGameSTT.transform.position.y)
+		{
+			MyGameSTT.SetWarning();
+			PreOver = true;
+			EnemySendPreOver();
+		}
 	}
 
 	public void SendMap()
@@ -875,7 +881,6 @@ public class multi_controller : MonoBehaviour
 	{
 		CancelInvoke("EnablePopTimeOut");
 		avtLoading.StopScroll();
-		Finding.GetComponent<AutoTogle>().ChangeEvt.Invoke();
 		idChar = CharId;
 		idSkin = SkinId;
 		for (int i = 0; i < GuestName.Length; i++)
@@ -889,6 +894,7 @@ public class multi_controller : MonoBehaviour
 				GuestName[i].text = name;
 			}
 		}				
+		Finding.GetComponent<AutoTogle>().ChangeEvt.Invoke();
 		game_controller.current.GuestGems = coins;
 		GuestLevel.text = level.ToString();
 

@@ -1,5 +1,6 @@
 // Stand-in for the online game server (a game's server is not rebuilt): it answers in-process, as a bot
-// opponent whose profile is in its fields.
+// opponent whose profile is in its fields. The host may turn off Online (no connection; a lost one is
+// reported) and FindOpponent (no opponent joins).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -8,21 +9,140 @@ public class server_controller : MonoBehaviour
 	public static server_controller instance;
 	/// <summary>Host side: the rows of the board that the next match starts from (none: random rows).</summary>
 	public static readonly List<string> HostRows = new List<string>();
+	public bool Online = true;
+	public bool FindOpponent = true;
+	public string BotName;
+	public int BotLevel, BotCoins, BotChar, BotSkin;
+	/// <summary>What the player last sent: the board, the next ball and the shot's path; and the warning.</summary>
+	public string LastMap, LastPath;
+	public int LastNextBall;
+	public bool PreOver;
+	bool connected, inMatch;
+	int table, step, chat;
+
+	static server_controller()
+	{
+		Host.OnReset += HostRows.Clear;
+	}
 
 	void Awake()
 	{
 		instance = this;
 	}
 
-	public void Login() { }
-	public void SendLoginPacket() { }
-	public void JoinGame(int table) { }
-	public void Ready() { }
-	public void SendMapData(string map, int nextBall, string path) { }
-	public void EnemyPreOver() { }
-	public void SendChat(int id) { }
-	public void EndGame(bool win) { }
-	public void BotWin() { }
-	public void Replay() { }
-	public void ExitGame() { }
+	void Start()
+	{
+		Login();
+	}
+
+	void Update()
+	{
+		if (connected && !Online)
+		{
+			connected = false;
+			CancelInvoke();
+			multi_controller.current.connectFail();
+		}
+	}
+
+	public void Login()
+	{
+		if (!Online)
+			return;
+		connected = true;
+		multi_controller.current.OffLoading();
+	}
+
+	public void SendLoginPacket()
+	{
+		Login();
+	}
+
+	public void JoinGame(int table)
+	{
+		this.table = table;
+		if (connected && FindOpponent)
+			Invoke("Joined", 1);
+	}
+
+	void Joined()
+	{
+		multi_controller.current.JoinGame(BotName, BotLevel, BotCoins, "0", BotChar, BotSkin);
+	}
+
+	public void Ready()
+	{
+		string board = string.Join("\r\n", HostRows);
+		for (int r = 0; HostRows.Count == 0 && r < 6; r++)
+		{
+			for (int c = 0; c < CreateMap.Instance.Maxcolumns; c++)
+				board += (c > 0 ? " " : r > 0 ? "\r\n" : "") + Random.Range(1, 4);
+		}
+		inMatch = true;
+		PreOver = false;
+		step = 0;
+		multi_controller.current.StartGame(board);
+		multi_controller.current.ReloadEnemyMap(board, 1, "");
+		CancelInvoke("Tick");
+		InvokeRepeating("Tick", 10, 10);
+	}
+
+	/// <summary>Every 10 s of play the boards step down one more row.</summary>
+	void Tick()
+	{
+		if (multi_controller.current.GameStatus == GameState.Playing)
+			multi_controller.current.DownMap(++step);
+	}
+
+	public void SendMapData(string map, int nextBall, string path)
+	{
+		LastMap = map;
+		LastNextBall = nextBall;
+		LastPath = path;
+	}
+
+	public void EnemyPreOver()
+	{
+		PreOver = true;
+	}
+
+	public void SendChat(int id)
+	{
+		chat = id;
+		Invoke("Answer", 1);
+	}
+
+	void Answer()
+	{
+		multi_controller.current.ReciveChat(chat);
+	}
+
+	public void EndGame(bool win)
+	{
+		if (!inMatch)
+			return;
+		inMatch = false;
+		CancelInvoke("Tick");
+		multi_controller.current.EndGame(win);
+	}
+
+	public void BotWin()
+	{
+		EndGame(false);
+	}
+
+	public void Replay()
+	{
+		JoinGame(table);
+	}
+
+	public void ExitGame()
+	{
+		Invoke("Exited", 0.5f);
+	}
+
+	void Exited()
+	{
+		multi_controller.current.ExitCallBack();
+	}
 }

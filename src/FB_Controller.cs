@@ -97,11 +97,10 @@ public class FB_Controller : MonoBehaviour {
 	
 		void Facebooklogin()
 		{
-				// Marks that this session went through an explicit login, which later permits
-				// reloading the map after progress is pulled from the server; set first, as the
-				// login may answer at once.
-				Reload =true;
 				FB.LogInWithReadPermissions(new List<string>(){"user_friends","user_location"},this.LoginCallback);
+				// Marks that this session went through an explicit login, which later permits
+				// reloading the map after progress is pulled from the server.
+				Reload =true;
 		}
 
 

@@ -16,7 +16,7 @@ public class MapTests : GameTest
 	}
 
 	static void Tap(string method) { Do("tap FB_Controller FB_Controller." + method); }
-	static void Login() { Do("fbuser me"); Tap("setInit"); }
+	static void Login() { Do("fbuser me"); Tap("setInit"); Host.Frame(); }
 	static FB_Controller Fb { get { return Get<FB_Controller>("FB_Controller"); } }
 	static MapFace Face { get { return Get<MapFace>("MapFace"); } }
 	static Transform Content { get { return Find("content").transform; } }
@@ -54,6 +54,7 @@ public class MapTests : GameTest
 		Load("map");
 		Do("fbuser me");
 		Tap("shareGame");
+		Host.Frame();
 		Assert.True(FB.IsLoggedIn);
 		Assert.Equal(0, ConfigManager.instance.TimesShareFb);
 		FB.HostCancel = true;
@@ -121,12 +122,14 @@ public class MapTests : GameTest
 	{
 		Load("map");
 		Tap("setInit");
+		Host.Frame();
 		Assert.True(Find("btn_login").activeSelf);
 		Assert.False(Find("btn_logout").activeSelf);
 		Assert.Equal(50, GC.Gems);
 		Login();
 		Tap("Logout");
 		Tap("setInit");
+		Host.Frame();
 		Assert.Equal(450, GC.Gems);
 		Assert.True(Find("btn_logout").activeSelf);
 	}

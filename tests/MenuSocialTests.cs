@@ -16,6 +16,7 @@ public class MenuSocialTests : GameTest
 	{
 		Do("fbuser 1001");
 		Do("tap btn_login facebookingame.setInit");
+		Host.Frame();
 	}
 
 	[Fact]
@@ -101,6 +102,7 @@ public class MenuSocialTests : GameTest
 		Do("tap MenuManager MenuManager.SelectBanner 7");
 		Do("fbuser 1001");
 		Do("tap loginFb facebookingame.setInit");
+		Host.Frame();
 		Assert.Equal(450, GC.Gems);
 		Assert.True(Active("PopupSuccess"));
 		Assert.Equal("x400", GemsSlot);
@@ -138,6 +140,7 @@ public class MenuSocialTests : GameTest
 		Assert.True(Active("btn_login"));
 		Assert.Equal(1, PlayerPrefs.GetInt("FBlogout"));
 		Do("tap btn_login facebookingame.setInit");
+		Host.Frame();
 		Assert.True(FB.IsLoggedIn);
 		Assert.Equal(450, GC.Gems);
 		Assert.Equal(0, PlayerPrefs.GetInt("FBlogout"));
@@ -148,6 +151,7 @@ public class MenuSocialTests : GameTest
 	{
 		Load("menu");
 		Do("tap btn_login facebookingame.setInit");
+		Host.Frame();
 		Assert.False(FB.IsLoggedIn);
 		Assert.Equal(50, GC.Gems);
 		Assert.False(PlayerPrefs.HasKey("flagFB"));
@@ -166,6 +170,7 @@ public class MenuSocialTests : GameTest
 		Assert.Empty(Backend.Events);
 		Do("tap btn_logout FB_Controller.Logout");
 		Do("tap btn_login facebookingame.setInit");
+		Host.Frame();
 		Assert.Equal(6, Backend.Connects);
 	}
 
@@ -198,6 +203,7 @@ public class MenuSocialTests : GameTest
 		Load("menu");
 		Do("fbuser 1001");
 		Do("tap btn_share facebookingame.shareGame");
+		Host.Frame();
 		Assert.True(FB.IsLoggedIn);
 		Assert.Equal(0, ConfigManager.instance.TimesShareFb);
 		FB.HostCancel = true;

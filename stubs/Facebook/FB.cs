@@ -1,5 +1,5 @@
-// Stand-in for the Facebook sign-in and Graph service (a sign-in service is not rebuilt): it logs in as the
-// user id that the host set, answers Graph GETs with the JSON that the host put for a path, keeps POSTed
+// Stand-in for the Facebook sign-in and Graph service (a sign-in service is not rebuilt): it logs in, on the
+// next frame, as the user id that the host set, answers Graph GETs with the JSON that the host put for a path, keeps POSTed
 // forms, and answers requests and shares at once. Host inputs: HostUser, HostGraph, HostCancel.
 using System;
 using System.Collections.Generic;
@@ -55,9 +55,22 @@ namespace Facebook.Unity
 		/// <summary>The forms POSTed, by path.</summary>
 		public static readonly Dictionary<string, IDictionary<string, string>> Posted = new Dictionary<string, IDictionary<string, string>>();
 
-		static FB() { Host.OnReset += Reset; }
+		/// <summary>The login dialog's answer, given on the next frame as the real dialog answers later.</summary>
+		static readonly List<Action> answers = new List<Action>();
+
+		static FB()
+		{
+			Host.OnReset += Reset;
+			Host.AddFrameHook(() =>
+			{
+				Action[] due = answers.ToArray();
+				answers.Clear();
+				foreach (Action answer in due) answer();
+			});
+		}
 		static void Reset()
 		{
+			answers.Clear();
 			HostUser = null; HostCancel = false; HostGraph.Clear(); Posted.Clear();
 			IsInitialized = IsLoggedIn = false; AccessToken.CurrentAccessToken = null;
 		}
@@ -75,6 +88,11 @@ namespace Facebook.Unity
 		public static void ActivateApp() { }
 
 		public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
+		{
+			answers.Add(() => LogIn(callback));
+		}
+
+		static void LogIn(FacebookDelegate<ILoginResult> callback)
 		{
 			if (string.IsNullOrEmpty(HostUser))
 			{

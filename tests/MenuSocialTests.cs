@@ -108,7 +108,7 @@ public class MenuSocialTests : GameTest
 		Assert.Equal("x400", GemsSlot);
 		Assert.Equal("Purchasecomplete", SoundBase.Instance.GetComponent<AudioSource>().lastPlayed.name);
 		Assert.Equal(new[] { "SUBMIT_SCORE", "SUBMIT_STAR", "SUBMIT_LEVEL" }, Backend.Events.Select(e => e.EventKey));
-		Assert.Equal("me/picture?width=128&height=128", MM.imgAvt.overrideSprite.name);
+		Assert.Equal("me/picture?width=128&height=128", FB_Controller.saveAvatar.name);
 		Assert.False(Active("btn_login"));
 		Assert.True(Active("btn_logout"));
 		Assert.False(Active("fb_gift"));

@@ -35,6 +35,7 @@ public abstract class GameTest : IDisposable
 	protected static void Do(string command) { Program.Run(command); }
 
 	protected static GameObject Find(string name) { return Host.Find(name); }
+	protected static bool Active(string name) { return Host.Find(name).activeInHierarchy; }
 	protected static T Get<T>(string name) { return Host.Find(name).GetComponent<T>(); }
 	protected static game_controller GC { get { return game_controller.current; } }
 }

@@ -9,7 +9,6 @@ using Xunit;
 public class MenuSocialTests : GameTest
 {
 	static MenuManager MM { get { return MenuManager.instance; } }
-	static bool Active(string name) { return Find(name).activeInHierarchy; }
 	static string GemsSlot { get { return PAY_Managaer.instance.PopupSuccess.GetComponent<Result_Pop>().slots[2].GetComponentInChildren<Text>().text; } }
 
 	static void Login()

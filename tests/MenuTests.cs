@@ -11,7 +11,6 @@ using Xunit;
 public class MenuTests : GameTest
 {
 	static MenuManager MM { get { return MenuManager.instance; } }
-	static bool Active(string name) { return Find(name).activeInHierarchy; }
 
 	[Fact]
 	public void J5_RateGroupAndStoreLinksOpen()

@@ -85,20 +85,25 @@ public static partial class Scenes
 			lb.txtLevel[i] = Label("level", row);
 		}
 
+		FB_Controller fb = UI("FB_Controller", face.transform).AddComponent<FB_Controller>();
+		fb.DefaultAvt = Resources.Load<Sprite>("avatar_default");
+		fb.LB_Image = top;
+		fb.listIdFriends = new System.Collections.Generic.List<string>();
+		fb.listIdchoose = new System.Collections.Generic.List<string>();
+		fb.invitePanel = InvitePanel(canvas);
+		fb.lb = lb;
+		fb.dailyGift = Obj("daylygift", canvas).AddComponent<daylygift>();
+	}
+
+	/// <summary>The invite panel that FB_Controller fills: a row (picture and name) an invitable friend.</summary>
+	static GameObject InvitePanel(Transform canvas)
+	{
 		invitePop invite = UI("invitePanel", canvas).AddComponent<invitePop>();
 		invite.list = Rect("list", invite.transform);
 		GameObject inviteRow = UI("row");
 		Img("picture", inviteRow.transform);
 		Label("name", inviteRow.transform);
 		invite.row = Host.Prefab(inviteRow);
-
-		FB_Controller fb = UI("FB_Controller", face.transform).AddComponent<FB_Controller>();
-		fb.DefaultAvt = Resources.Load<Sprite>("avatar_default");
-		fb.LB_Image = top;
-		fb.listIdFriends = new System.Collections.Generic.List<string>();
-		fb.listIdchoose = new System.Collections.Generic.List<string>();
-		fb.invitePanel = invite.gameObject;
-		fb.lb = lb;
-		fb.dailyGift = Obj("daylygift", canvas).AddComponent<daylygift>();
+		return invite.gameObject;
 	}
 }

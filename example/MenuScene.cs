@@ -39,7 +39,7 @@ public static partial class Scenes
 		fix.transLb = Rect("LeaderboardPanel", canvas);
 		fix.transBoth = (RectTransform)Host.Find("Both").transform;
 
-		// Settings: sound and music switches, Facebook login, logout and share.
+		// Settings: sound and music switches, Facebook login, logout (the FB_Controller's) and share.
 		Transform settings = Rect("Settings", canvas);
 		mm.imgSound = Img("sound_on", settings);
 		mm.recBtnSound = Rect("sound_knob", settings);
@@ -51,7 +51,12 @@ public static partial class Scenes
 		login.AddComponent<facebookingame>().isInSettingMenu = true;
 		mm.btn_login = login;
 		mm.btn_logout = UI("btn_logout", settings, false);
-		mm.btn_logout.AddComponent<FB_Controller>().DefaultAvt = mm.imgAvt.sprite;
+		FB_Controller fb = UI("FB_Controller", settings).AddComponent<FB_Controller>();
+		fb.DefaultAvt = mm.imgAvt.sprite;
+		fb.listIdFriends = new List<string>();
+		fb.listIdchoose = new List<string>();
+		fb.invitePanel = InvitePanel(canvas);
+		mm.btn_logout.AddComponent<Button>().onClick.AddListener(fb.Logout);
 		UI("btn_share", settings).AddComponent<facebookingame>();
 		mm.objLoginFb = new[] { UI("fb_gift", settings) };
 		UI("FBobj", canvas).AddComponent<FBobj>();

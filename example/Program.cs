@@ -84,7 +84,7 @@ public static class Program
 		return c;
 	}
 
-	/// <summary>tap OBJECT COMPONENT.METHOD [ARG...]: a public method, as a button's OnClick calls it.</summary>
+	/// <summary>tap OBJECT COMPONENT.METHOD [ARG...]: a public method, as a button's OnClick calls it; prints what it returns.</summary>
 	static void Tap(string[] w)
 	{
 		string[] cm = w[2].Split('.');
@@ -94,7 +94,8 @@ public static class Program
 			.FirstOrDefault(x => x.Name == cm[1] && x.GetParameters().Length == args.Length);
 		if (m == null) throw new ArgumentException(cm[0] + " has no public " + cm[1] + " with " + args.Length + " arguments");
 		ParameterInfo[] ps = m.GetParameters();
-		m.Invoke(c, ps.Select((p, i) => Value(args[i], p.ParameterType)).ToArray());
+		object result = m.Invoke(c, ps.Select((p, i) => Value(args[i], p.ParameterType)).ToArray());
+		if (m.ReturnType != typeof(void)) Console.WriteLine("= " + Convert.ToString(result, CultureInfo.InvariantCulture));
 	}
 
 	/// <summary>set OBJECT COMPONENT.MEMBER VALUE: a field or property, as the scene sets it.</summary>
@@ -120,7 +121,7 @@ public static class Program
 		return type == typeof(GameObject) ? go : (object)go.GetComponent(type);
 	}
 
-	/// <summary>The object and its children: active, local position, scale, texts and sprite.</summary>
+	/// <summary>The object and its children: active, local position, scale, texts, sprite and sound.</summary>
 	public static string Show(Transform t, string indent)
 	{
 		StringBuilder sb = new StringBuilder(indent + t.name + (t.gameObject.activeSelf ? "" : " [inactive]")
@@ -138,6 +139,9 @@ public static class Program
 		if (group != null) sb.Append(" alpha " + group.alpha + (group.interactable ? "" : " not interactable"));
 		Button button = t.GetComponent<Button>();
 		if (button != null && !button.interactable) sb.Append(" not interactable");
+		foreach (AudioSource audio in t.GetComponents<AudioSource>())
+			sb.Append(" sound " + (audio.clip == null ? "none" : audio.clip.name) + (audio.isPlaying ? " playing" : " stopped")
+				+ (audio.lastPlayed == null ? "" : " last " + audio.lastPlayed.name));
 		sb.AppendLine();
 		foreach (Transform child in t) sb.Append(Show(child, indent + "  "));
 		return sb.ToString();

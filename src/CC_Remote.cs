@@ -61,9 +61,11 @@ public class CC_Remote : MonoBehaviour
     {
         Debug.Log("xem lai");
         Debug.Log(string.Compare(Application.version, version, true));
-        // Compares as versions, part by part: an app at 1.9 gets the popup when version is 1.10,
-        // and an app at 1.10 does not when version is 1.9.
-        if( new System.Version(Application.version) < new System.Version(version))
+        // Compares as versions, part by part, where both parse: an app at 1.9 gets the popup when
+        // version is 1.10, and an app at 1.10 does not when version is 1.9. Otherwise ("", "1.1-beta")
+        // it compares the strings, ignoring case.
+        if( System.Version.TryParse(Application.version, out System.Version app) && System.Version.TryParse(version, out System.Version remote)
+            ? app < remote : string.Compare(Application.version, version, true) < 0)
         {
             PopUpdate.SetActive(true);            
         }

@@ -663,6 +663,7 @@ public class MenuManager : MonoBehaviour
         if (FB.IsLoggedIn)
         {
             LoginCallback(true);
+            SetAvatar();
         }
 
         int count = 0;

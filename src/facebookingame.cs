@@ -114,6 +114,7 @@ public class facebookingame : MonoBehaviour {
 			FB_Controller.saveAvatar=Sprite.Create(result.Texture,new Rect(0,0,result.Texture.width,result.Texture.height),new Vector2(0,0));
 			if(MenuManager.instance!=null) {
 				MenuManager.instance.LoginCallback(true);
+				MenuManager.instance.SetAvatar();
 				// Banner slot 7 is closed once the picture arrives. This relies on lstTransBanner
 				// having at least 8 entries.
 				if(MenuManager.instance.lstTransBanner[7].gameObject.activeInHierarchy) {

@@ -118,6 +118,17 @@ public class MenuSocialTests : GameTest
 	}
 
 	[Fact]
+	public void J17_TheMenuShowsTheFacebookPictureAfterALoginAndWhenOpenedAgain()
+	{
+		Load("menu");
+		Login();
+		Assert.Equal("me/picture?width=128&height=128", MM.imgAvt.overrideSprite.name);
+		Load("menu");
+		Host.Run(0.5f);
+		Assert.Equal("me/picture?width=128&height=128", MM.imgAvt.overrideSprite.name);
+	}
+
+	[Fact]
 	public void J17_FBobjHidesOnceConnectedUntilALogout()
 	{
 		PlayerPrefs.SetInt("flagFB", 1);
@@ -134,7 +145,7 @@ public class MenuSocialTests : GameTest
 		Load("menu");
 		Login();
 		Assert.Equal(450, GC.Gems);
-		Do("tap btn_logout FB_Controller.Logout");
+		Find("btn_logout").GetComponent<Button>().onClick.Invoke();
 		Assert.False(FB.IsLoggedIn);
 		Assert.True(Active("btn_login"));
 		Assert.Equal(1, PlayerPrefs.GetInt("FBlogout"));
@@ -167,7 +178,7 @@ public class MenuSocialTests : GameTest
 		Login();
 		Assert.Equal(5, Backend.Connects);
 		Assert.Empty(Backend.Events);
-		Do("tap btn_logout FB_Controller.Logout");
+		Find("btn_logout").GetComponent<Button>().onClick.Invoke();
 		Do("tap btn_login facebookingame.setInit");
 		Host.Frame();
 		Assert.Equal(6, Backend.Connects);

@@ -39,6 +39,7 @@ public class MenuTests : GameTest
 	[Theory]
 	[InlineData("1.10", "1.9")]
 	[InlineData("1.2", "1.2")]
+	[InlineData("1.2", "1.1-beta")]
 	public void J6_NoUpdatePopupForAnEqualOrNewerVersion(string app, string remote)
 	{
 		Application.version = app;
@@ -46,6 +47,7 @@ public class MenuTests : GameTest
 		CC_Remote.current.version = remote;
 		Host.Run(0.3f);
 		Assert.False(Active("PopUpdate"));
+		Assert.True(Active("Both"));
 	}
 
 	[Theory]

@@ -1,6 +1,6 @@
 // Stand-in for the Facebook sign-in and Graph service (a sign-in service is not rebuilt): it logs in, on the
 // next frame, as the user id that the host set, answers Graph GETs with the JSON that the host put for a path, keeps POSTed
-// forms, and answers requests and shares at once. Host inputs: HostUser, HostGraph, HostCancel.
+// forms, and answers requests and shares at once (a share prints its link). Host inputs: HostUser, HostGraph, HostCancel.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -147,7 +147,11 @@ namespace Facebook.Unity
 			Uri photoURL = null, FacebookDelegate<IShareResult> callback = null)
 		{
 			if (HostCancel) callback?.Invoke(new Result { Cancelled = true });
-			else callback?.Invoke(new Result { RawResult = contentURL == null ? "" : contentURL.ToString() });
+			else
+			{
+				Console.WriteLine("share link: " + contentURL);
+				callback?.Invoke(new Result { RawResult = contentURL == null ? "" : contentURL.ToString() });
+			}
 		}
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's value types and maths: Vector2, Vector3, Quaternion (Euler angles only), Color,
-// Color32, Rect, Mathf and Random (seedable).
+// Color32, Rect, Mathf and Random (seeded from the clock at start, as Unity does; InitState seeds it again).
 using System;
 
 namespace UnityEngine
@@ -135,7 +135,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random rng = new System.Random(1);
+		static System.Random rng = new System.Random(Environment.TickCount);
 		public static void InitState(int seed) { rng = new System.Random(seed); }
 		/// <summary>The int max is excluded; a max not above min gives min.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }

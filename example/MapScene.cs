@@ -71,9 +71,9 @@ public static partial class Scenes
 		UI("btn_share", fix.transbtnGr);
 		UI("btn_invite", fix.transbtnGr);
 
-		// The leaderboard: rows of name and level; the first three rows show the top three's pictures.
-		Leaderboard lb = UI("Leaderboard", canvas).AddComponent<Leaderboard>();
-		lb.panel = UI("pnLeaderboard", lb.transform, false);
+		// The leaderboard panel, hidden until opened: rows of name and level; the first three show pictures.
+		Leaderboard lb = UI("pnLeaderboard", canvas, false).AddComponent<Leaderboard>();
+		lb.panel = lb.gameObject;
 		lb.txtName = new Text[5];
 		lb.txtLevel = new Text[5];
 		Image[] top = new Image[3];

@@ -88,7 +88,7 @@ public static class Program
 	static void Tap(string[] w)
 	{
 		string[] cm = w[2].Split('.');
-		Component c = Script(Object(w[1], true), cm[0]);
+		Component c = Script(Object(w[1], false), cm[0]);
 		string[] args = w.Skip(3).ToArray();
 		MethodInfo m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
 			.FirstOrDefault(x => x.Name == cm[1] && x.GetParameters().Length == args.Length);

@@ -1,3 +1,4 @@
+using System.Linq;
 using Facebook.Unity;
 using GameSparks;
 using Spine.Unity;
@@ -23,6 +24,7 @@ public class MapTests : GameTest
 	static string Level(Transform marker) { return marker.GetComponentInChildren<Text>().text; }
 	static string Picture(Transform marker) { return marker.GetComponentInChildren<Image>().sprite.name; }
 	static Transform Page(int n) { return Find("map_empty (" + n + ")").transform; }
+	static Transform Next(Transform t) { return Content.GetChild(t.GetSiblingIndex() + 1); }
 
 	/// <summary>The friend's marker that shows the friend's picture.</summary>
 	static Transform Marker(string id)
@@ -105,9 +107,9 @@ public class MapTests : GameTest
 		Assert.Equal("me/picture?width=128&height=128", Face.avatar.sprite.name);
 		Assert.True(Find("btn_logout").activeSelf);
 		Assert.False(Find("btn_login").activeSelf);
-		Assert.True(Find("pnLeaderboard").activeSelf);
-		Assert.Equal("Ann", Get<Leaderboard>("Leaderboard").txtName[0].text);
-		Assert.Equal("30", Get<Leaderboard>("Leaderboard").txtLevel[0].text);
+		Assert.False(Find("pnLeaderboard").activeSelf);
+		Assert.Equal("Ann", Get<Leaderboard>("pnLeaderboard").txtName[0].text);
+		Assert.Equal("30", Get<Leaderboard>("pnLeaderboard").txtLevel[0].text);
 		Assert.Equal(450, GC.Gems);
 
 		Tap("Logout");
@@ -115,6 +117,25 @@ public class MapTests : GameTest
 		Assert.Equal(1, PlayerPrefs.GetInt("FBlogout"));
 		Assert.True(Find("btn_login").activeSelf);
 		Assert.Equal("avatar_default", Face.avatar.sprite.name);
+		Assert.Equal("avatar_default", FB_Controller.saveAvatar.name);
+	}
+
+	[Fact]
+	public void J22_AMapOpenedWhileLoggedInFillsInWithoutAGiftOrReload()
+	{
+		Load("map");
+		Do("board Ann f1 30");
+		Login();
+		Load("map");
+		MapFace face = Face;
+		Host.Run(1);
+		Assert.True(face != null);
+		Assert.True(Find("btn_logout").activeSelf);
+		Assert.False(Find("btn_login").activeSelf);
+		Assert.Equal("me/picture?width=128&height=128", Face.avatar.sprite.name);
+		Assert.Equal("30", Level(Marker("f1")));
+		Assert.Equal("Ann", Get<Leaderboard>("pnLeaderboard").txtName[0].text);
+		Assert.Equal(450, GC.Gems);
 	}
 
 	[Fact]
@@ -175,11 +196,23 @@ public class MapTests : GameTest
 		Assert.Equal("12", FB.Posted["me/scores"]["score"]);
 		Assert.Equal("23", Level(Marker("f1")));
 		Assert.Equal("2", Level(Marker("f2")));
-		Assert.Equal(0, Marker("f2").GetSiblingIndex());
+		Assert.Same(Page(0), Next(Marker("f2")));
 		Assert.Null(Marker("me"));
 		string[] top = { "me", "f1", "f2" };
 		for (int i = 0; i < 3; i++)
 			Assert.Equal(top[i] + "/picture?width=50&height=50", Fb.LB_Image[i].sprite.name);
+	}
+
+	[Fact]
+	public void J24_EachFriendGetsOneMarkerOnThePageOfItsLevel()
+	{
+		Load("map");
+		Login();
+		Do("graph 000000000000000/scores {\"data\":[{\"user\":{\"id\":\"f1\"},\"score\":23},{\"user\":{\"id\":\"f2\"},\"score\":12}]}");
+		Tap("QueryScores");
+		Assert.Equal(2, Content.Cast<Transform>().Count(t => t.name == "friend(Clone)"));
+		Assert.Same(Page(2), Next(Marker("f1")));
+		Assert.Same(Page(1), Next(Marker("f2")));
 	}
 
 	[Fact]
@@ -213,7 +246,7 @@ public class MapTests : GameTest
 		Assert.Equal(5L, Backend.Events[2].Attributes["LEVEL"]);
 		Assert.Equal("30", Level(Marker("f1")));
 		Assert.Equal("12", Level(Marker("f2")));
-		Assert.Equal(1, Marker("f2").GetSiblingIndex());
+		Assert.Same(Page(1), Next(Marker("f2")));
 		Assert.Equal("me/picture?width=50&height=50", Fb.LB_Image[1].sprite.name);
 		MapFace old = Face;
 		Host.Run(1);
@@ -225,13 +258,13 @@ public class MapTests : GameTest
 	[Fact]
 	public void J25_ALowerBackendLevelIsPostedAgainAndAKeptSessionSyncsWithoutReload()
 	{
-		for (int i = 0; i < 10; i++) PlayerPrefs.SetInt("Score" + i, 100);
+		for (int i = 0; i < 5; i++) PlayerPrefs.SetInt("Score" + i, 100);
 		PlayerPrefs.SetInt("OpenLevel", 10);
 		Load("map");
 		Do("board Me me 3");
 		Login();
 		Assert.Equal(6, Backend.Events.Count);
-		Assert.Equal(10L, Backend.Events[5].Attributes["LEVEL"]);
+		Assert.Equal(5L, Backend.Events[5].Attributes["LEVEL"]);
 
 		Backend.Leaderboard.Clear();
 		Do("board Me me 25");
@@ -241,6 +274,19 @@ public class MapTests : GameTest
 		Host.Run(1);
 		Assert.True(face != null);
 		Assert.Equal(25, GC.get_level_active());
+	}
+
+	[Fact]
+	public void J25_APostedLevelRaisesThePlayersLeaderboardEntry()
+	{
+		for (int i = 0; i < 12; i++) PlayerPrefs.SetInt("Score" + i, 100);
+		PlayerPrefs.SetInt("OpenLevel", 12);
+		Load("map");
+		Do("board Ann f1 30");
+		Login();
+		Leaderboard lb = Get<Leaderboard>("pnLeaderboard");
+		Assert.Equal("me", lb.txtName[1].text);
+		Assert.Equal("12", lb.txtLevel[1].text);
 	}
 
 	[Fact]

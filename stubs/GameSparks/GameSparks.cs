@@ -1,7 +1,8 @@
 // Stand-in for the game's online backend SDK (a game's server is not rebuilt): the Facebook connect succeeds
-// while Facebook is logged in with that token and the host has not set the backend offline (Backend.HostOffline),
-// events are kept (Backend.Events) and succeed, and the social leaderboard answers the entries that the host
-// added (Backend.Leaderboard).
+// while Facebook is logged in with that token, events are kept (Backend.Events), printed on standard output and
+// succeed, a SUBMIT_LEVEL event raises the connected player's MAX-LEVEL (adding the player's entry), and the social
+// leaderboard answers the entries that the host added (Backend.Leaderboard), highest MAX-LEVEL first. While the
+// host sets the backend offline (Backend.HostOffline), the connect, events and leaderboard answer an error.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,14 +18,16 @@ namespace GameSparks
 	{
 		/// <summary>Every event logged, in order.</summary>
 		public static readonly List<Api.Requests.LogEventRequest> Events = new List<Api.Requests.LogEventRequest>();
-		/// <summary>Host side: the leaderboard's entries, best first.</summary>
+		/// <summary>Host side: the leaderboard's entries (answered highest MAX-LEVEL first).</summary>
 		public static readonly List<LeaderboardDataResponse._LeaderboardData> Leaderboard = new List<LeaderboardDataResponse._LeaderboardData>();
 
-		/// <summary>Host side: the backend cannot be reached, so a connect fails. Connects counts the tries.</summary>
+		/// <summary>Host side: the backend cannot be reached, so a connect, an event or a leaderboard request fails. Connects counts the tries.</summary>
 		public static bool HostOffline;
 		public static int Connects;
+		/// <summary>The Facebook id of the player that the last connect logged in.</summary>
+		public static string Player;
 
-		static Backend() { Host.OnReset += () => { Events.Clear(); Leaderboard.Clear(); HostOffline = false; Connects = 0; }; }
+		static Backend() { Host.OnReset += () => { Events.Clear(); Leaderboard.Clear(); HostOffline = false; Connects = 0; Player = null; }; }
 
 		public static void AddEntry(string userName, string facebookId, long maxLevel)
 		{
@@ -71,7 +74,7 @@ namespace GameSparks.Api.Responses
 
 		public class _LeaderboardData
 		{
-			readonly long maxLevel;
+			internal long maxLevel;
 			internal _LeaderboardData(string userName, string facebookId, long maxLevel)
 			{
 				UserName = userName;
@@ -100,6 +103,7 @@ namespace GameSparks.Api.Requests
 		{
 			Backend.Connects++;
 			bool ok = !Backend.HostOffline && FB.IsLoggedIn && AccessToken.CurrentAccessToken != null && AccessToken.CurrentAccessToken.TokenString == token;
+			if (ok) Backend.Player = AccessToken.CurrentAccessToken.UserId;
 			callback(new AuthenticationResponse { Errors = ok ? null : Errors.Of("invalid access token") });
 		}
 	}
@@ -113,7 +117,15 @@ namespace GameSparks.Api.Requests
 		public LogEventRequest SetEventAttribute(string name, string value) { Attributes[name] = value; return this; }
 		public void Send(Action<LogEventResponse> callback)
 		{
+			if (Backend.HostOffline) { callback(new LogEventResponse { Errors = Errors.Of("backend offline") }); return; }
 			Backend.Events.Add(this);
+			Console.WriteLine("backend: " + EventKey + string.Concat(Attributes.Select(a => " " + a.Key + "=" + a.Value)));
+			if (EventKey == "SUBMIT_LEVEL" && Backend.Player != null)
+			{
+				LeaderboardDataResponse._LeaderboardData entry = Backend.Leaderboard.FirstOrDefault(e => e.ExternalIds.GetString("FB") == Backend.Player);
+				if (entry == null) Backend.AddEntry(Backend.Player, Backend.Player, (long)Attributes["LEVEL"]);
+				else entry.maxLevel = Math.Max(entry.maxLevel, (long)Attributes["LEVEL"]);
+			}
 			callback(new LogEventResponse());
 		}
 	}
@@ -126,7 +138,8 @@ namespace GameSparks.Api.Requests
 		public SocialLeaderboardDataRequest SetLeaderboardShortCode(string code) { shortCode = code; return this; }
 		public void Send(Action<LeaderboardDataResponse> callback)
 		{
-			callback(new LeaderboardDataResponse { Data = Backend.Leaderboard.Take((int)count).ToList() });
+			if (Backend.HostOffline) { callback(new LeaderboardDataResponse { Errors = Errors.Of("backend offline") }); return; }
+			callback(new LeaderboardDataResponse { Data = Backend.Leaderboard.OrderByDescending(e => e.maxLevel).Take((int)count).ToList() });
 		}
 	}
 }

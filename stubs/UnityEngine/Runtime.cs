@@ -1,6 +1,7 @@
 // Stand-in for Unity's runtime services that the scripts call: PlayerPrefs (in memory, kept in a file that
 // the host names), Time, Screen, Application, scene loading, Debug, Input, Camera, audio, sprites and
-// Resources (blank placeholder sprites: no art is shipped), renderers, WWW (no network) and attributes.
+// Resources (blank placeholder sprites: no art is shipped), renderers, WWW (no network: a blank texture named
+// by the URL) and attributes.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -252,14 +253,14 @@ namespace UnityEngine
 
 	public class Animator : Behaviour { }
 
-	/// <summary>There is no network here: every request ends at once with an error and no texture.</summary>
+	/// <summary>There is no network here: every request ends at once with a blank texture named by its URL; nothing is fetched.</summary>
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
 		public string url { get; private set; }
 		public WWW(string url) { this.url = url; }
 		public bool isDone { get { return true; } }
-		public string error { get { return "no network"; } }
-		public Texture2D texture { get { return null; } }
+		public string error { get { return null; } }
+		public Texture2D texture { get { return new Texture2D(4, 4) { name = url }; } }
 		public override bool keepWaiting { get { return false; } }
 		public void Dispose() { }
 	}

@@ -56,7 +56,7 @@ public static class Program
 			case "touch": Host.Touch(Num(w[1]), Num(w[2])); break;
 			case "move": Host.Move(Num(w[1]), Num(w[2])); break;
 			case "release": Host.Release(); break;
-			case "show": Console.Write(Show(Object(w[1], false).transform, "")); break;
+			case "show": Console.Write(Show(Object(w[1]).transform, "")); break;
 			case "prefs":
 				foreach (var p in PlayerPrefs.All()) Console.WriteLine(p.Key + " = " + Convert.ToString(p.Value, CultureInfo.InvariantCulture));
 				break;
@@ -70,10 +70,10 @@ public static class Program
 
 	static float Num(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-	static GameObject Object(string name, bool activeOnly)
+	static GameObject Object(string name)
 	{
-		GameObject go = activeOnly ? GameObject.Find(name) : Host.Find(name);
-		if (go == null) throw new ArgumentException("no " + (activeOnly ? "active " : "") + "object " + name);
+		GameObject go = Host.Find(name);
+		if (go == null) throw new ArgumentException("no object " + name);
 		return go;
 	}
 
@@ -88,7 +88,7 @@ public static class Program
 	static void Tap(string[] w)
 	{
 		string[] cm = w[2].Split('.');
-		Component c = Script(Object(w[1], true), cm[0]);
+		Component c = Script(Object(w[1]), cm[0]);
 		string[] args = w.Skip(3).ToArray();
 		MethodInfo m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
 			.FirstOrDefault(x => x.Name == cm[1] && x.GetParameters().Length == args.Length);
@@ -102,7 +102,7 @@ public static class Program
 	static void Set(string[] w)
 	{
 		string[] cm = w[2].Split('.');
-		Component c = Script(Object(w[1], false), cm[0]);
+		Component c = Script(Object(w[1]), cm[0]);
 		string value = string.Join(" ", w.Skip(3));
 		FieldInfo f = c.GetType().GetField(cm[1]);
 		PropertyInfo p = c.GetType().GetProperty(cm[1]);
@@ -117,7 +117,7 @@ public static class Program
 		if (type == typeof(bool)) return bool.Parse(s);
 		if (type.IsEnum) return Enum.Parse(type, s);
 		if (type.IsPrimitive) return Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
-		GameObject go = Object(s, false);
+		GameObject go = Object(s);
 		return type == typeof(GameObject) ? go : (object)go.GetComponent(type);
 	}
 

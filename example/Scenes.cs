@@ -102,6 +102,7 @@ public static partial class Scenes
 		}
 
 		GameObject remoteObj = UI("CC_Remote");
+		Object.DontDestroyOnLoad(remoteObj);
 		CC_Remote remote = remoteObj.AddComponent<CC_Remote>();
 		remote.version = "1.0";
 		remote.Android_GModeMenu = 0;

@@ -26,6 +26,7 @@ public class CreateMap : MonoBehaviour
 	[Tooltip("The opponent's board is drawn at this fraction of the player's cell size.")]
 	public float EnemyScale = 0.3f;
 	List<GameObject> squares = new List<GameObject>();
+	List<int> enemyCodes = new List<int>();
 	float enemyTop;
 
 	void Awake()
@@ -100,6 +101,13 @@ public class CreateMap : MonoBehaviour
 	{
 		foreach (Transform t in EnemyBoard)
 			Destroy(t.gameObject);
+		// A ball of the opponent's last board that is not on this one pops where it was.
+		for (int i = 0; i < enemyCodes.Count; i++)
+		{
+			if (enemyCodes[i] > 0 && (i >= codes.Count || codes[i] <= 0))
+				multi_controller.current.Eexplode(EnemyBoard.position + Cell(i / Maxcolumns, i % Maxcolumns) * EnemyScale, EnemyScale);
+		}
+		enemyCodes = new List<int>(codes);
 		for (int i = 0; i < codes.Count; i++)
 		{
 			if (codes[i] <= 0)
@@ -130,6 +138,7 @@ public class CreateMap : MonoBehaviour
 				Destroy(t.gameObject);
 		}
 		mc.box1.GetComponent<Square>().Busy = mc.box2.GetComponent<Square>().Busy = mc.box3.GetComponent<Square>().Busy = null;
+		enemyCodes.Clear();
 		DownEnemyMap(0);
 	}
 }

@@ -17,6 +17,7 @@ public class ball_multi : MonoBehaviour
 	public List<GameObject> nearBalls = new List<GameObject>();
 	const float speed = 20f;
 	Square cell;
+	string aimTurn;
 
 	public static Sprite Sprite(int code)
 	{
@@ -54,6 +55,17 @@ public class ball_multi : MonoBehaviour
 			if (t.GetComponent<ball_multi>().Live() && Vector2.Distance(t.position, transform.position) < CreateMap.Instance.sizeX * 1.2f)
 				nearBalls.Add(t.gameObject);
 		}
+	}
+
+	/// <summary>Whether a live board ball touches this one.</summary>
+	bool Touches()
+	{
+		foreach (Transform t in CreateMap.Instance.fixedBalls)
+		{
+			if (t.GetComponent<ball_multi>().Live() && Vector2.Distance(t.position, transform.position) < CreateMap.Instance.sizeX)
+				return true;
+		}
+		return false;
 	}
 
 	void Walk(ArrayList group, bool sameColor)
@@ -120,11 +132,21 @@ public class ball_multi : MonoBehaviour
 	void Update()
 	{
 		multi_controller mc = multi_controller.current;
-		if (!Input.GetMouseButtonUp(0) || !mc.ballInHand || mc.GameStatus != GameState.Playing || mc.box1.GetComponent<Square>().Busy != gameObject)
+		if (!mc.ballInHand || mc.GameStatus != GameState.Playing || mc.box1.GetComponent<Square>().Busy != gameObject)
 			return;
 		// The same aim area as line_hind's guide.
 		Vector3 aim = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 		if (aim.y - 0.7f < transform.position.y || aim.y > 1.5f || aim.x < -2f)
+			return;
+		// While aiming, the character turns toward the aim, set only when the side changes.
+		float side = ((Vector2)(aim - transform.position)).normalized.x;
+		string turn = side < -0.5f ? "turn_left" : side > 0.5f ? "turn_right" : "turn_center";
+		if (Input.GetMouseButton(0) && turn != aimTurn)
+		{
+			mc.CharAction(turn);
+			aimTurn = turn;
+		}
+		if (!Input.GetMouseButtonUp(0))
 			return;
 		mc.ballInHand = false;
 		StartCoroutine(Fly((Vector2[])line_hind.waypoints.Clone()));
@@ -146,6 +168,21 @@ public class ball_multi : MonoBehaviour
 			mc.posiToint(transform.position - map.Mesh.position);
 			if (transform.position.y >= map.Mesh.position.y)
 				break;
+		}
+		// A wall shot whose guide meets no ball ends on the far wall: the ball flies on, bouncing
+		// between the two walls, until it touches a live ball or reaches the top row.
+		Vector2 dir = (way[2] - way[1]).normalized;
+		float left = Mathf.Min(way[1].x, way[2].x), right = Mathf.Max(way[1].x, way[2].x);
+		while (way[2] != way[1] && transform.position.y < map.Mesh.position.y && !Touches())
+		{
+			Vector2 to = (Vector2)transform.position + dir * speed * Time.deltaTime;
+			if (to.x < left || to.x > right)
+			{
+				to.x = 2 * (to.x < left ? left : right) - to.x;
+				dir.x = -dir.x;
+			}
+			transform.position = to;
+			yield return null;
 		}
 		Square nearest = null;
 		for (int r = 0; r < map.Maxrows + map.ExtraLine; r++)

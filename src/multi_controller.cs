@@ -174,6 +174,8 @@ public class multi_controller : MonoBehaviour
 		Finding.SetActive(false);
 		StopDown = false;
 		PanelEndgame.SetActive(false);
+		EffectCoinsW.SetActive(false);
+		EffectCoinsL.SetActive(false);
 		StartCoroutine(countdown());
 	}
 

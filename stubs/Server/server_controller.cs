@@ -1,7 +1,11 @@
 // Stand-in for the online game server (a game's server is not rebuilt): it answers in-process, as a bot
-// opponent whose profile is in its fields. The host may turn off Online (no connection; a lost one is
-// reported) and FindOpponent (no opponent joins).
+// opponent whose profile is in its fields. During play the bot takes a turn every 5 s on its own copy of
+// the board: it takes the lowest ball of a random column off it and sends its board, next ball and a path
+// ending at that cell, as an opponent's move; once its board is empty it has won (the player's loss).
+// The host may turn off Online (no connection; a lost one is reported) and FindOpponent (no opponent
+// joins); both hold across loads of the match scene until the host's reset.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class server_controller : MonoBehaviour
@@ -9,9 +13,9 @@ public class server_controller : MonoBehaviour
 	public static server_controller instance;
 	/// <summary>Host side: the rows of the board that the next match starts from (none: random rows).</summary>
 	public static readonly List<string> HostRows = new List<string>();
-	public bool Online = true;
-	public bool FindOpponent = true;
-	public string BotName;
+	public static bool Online = true;
+	public static bool FindOpponent = true;
+	public string BotName, BotFaceId = "0";
 	public int BotLevel, BotCoins, BotChar, BotSkin;
 	/// <summary>What the player last sent: the board, the next ball and the shot's path; and the warning.</summary>
 	public string LastMap, LastPath;
@@ -19,10 +23,12 @@ public class server_controller : MonoBehaviour
 	public bool PreOver;
 	bool connected, inMatch;
 	int table, step, chat;
+	List<int> botBoard;
 
 	static server_controller()
 	{
 		Host.OnReset += HostRows.Clear;
+		Host.OnReset += () => Online = FindOpponent = true;
 	}
 
 	void Awake()
@@ -67,7 +73,7 @@ public class server_controller : MonoBehaviour
 
 	void Joined()
 	{
-		multi_controller.current.JoinGame(BotName, BotLevel, BotCoins, "0", BotChar, BotSkin);
+		multi_controller.current.JoinGame(BotName, BotLevel, BotCoins, BotFaceId, BotChar, BotSkin);
 	}
 
 	public void Ready()
@@ -85,6 +91,31 @@ public class server_controller : MonoBehaviour
 		multi_controller.current.ReloadEnemyMap(board, 1, "");
 		CancelInvoke("Tick");
 		InvokeRepeating("Tick", 10, 10);
+		botBoard = board.Split(new[] {' ', '\r', '\n'}, System.StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
+		CancelInvoke("Turn");
+		InvokeRepeating("Turn", 5, 5);
+	}
+
+	/// <summary>Every 5 s of play the bot takes the lowest ball of a random column off its board.</summary>
+	void Turn()
+	{
+		if (multi_controller.current.GameStatus != GameState.Playing)
+			return;
+		int cols = CreateMap.Instance.Maxcolumns;
+		List<int> lowest = new List<int>();
+		for (int i = botBoard.Count - 1; i >= 0; i--)
+		{
+			if (botBoard[i] > 0 && !lowest.Exists(l => l % cols == i % cols))
+				lowest.Add(i);
+		}
+		int taken = lowest[Random.Range(0, lowest.Count)];
+		botBoard[taken] = 0;
+		string map = "";
+		for (int i = 0; i < botBoard.Count; i++)
+			map += botBoard[i] + (i == botBoard.Count - 1 ? "" : (i + 1) % cols == 0 ? "\r\n" : " ");
+		multi_controller.current.ReloadEnemyMap(map, Random.Range(1, 4), "" + taken);
+		if (!botBoard.Exists(b => b > 0))
+			BotWin();
 	}
 
 	/// <summary>Every 10 s of play the boards step down one more row.</summary>
@@ -123,6 +154,7 @@ public class server_controller : MonoBehaviour
 			return;
 		inMatch = false;
 		CancelInvoke("Tick");
+		CancelInvoke("Turn");
 		multi_controller.current.EndGame(win);
 	}
 

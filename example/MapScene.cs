@@ -5,8 +5,8 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-	/// <summary>The gate pages built: map_empty (0) to (4), levels 1 to 50.</summary>
-	public const int MapPages = 5;
+	/// <summary>The gate pages built, a page each ten levels: map_empty (0) to (19), levels 1 to 200.</summary>
+	public const int MapPages = MaxLevel / 10;
 
 	static void BuildMap()
 	{

@@ -1,5 +1,6 @@
 // The host example: loads a scene (default "menu") and runs the commands read from standard input, one a
-// line. See README.md for the commands. PREFS=file keeps PlayerPrefs in that file; SCREEN=WxH sets the screen.
+// line. See README.md for the commands. PREFS=file keeps PlayerPrefs in that file; SCREEN=WxH sets the screen;
+// SEED=n seeds Random before the first scene loads (else it stays seeded from the clock).
 using System;
 using System.Globalization;
 using System.Linq;
@@ -24,6 +25,8 @@ public static class Program
 			Host.SetScreen(int.Parse(wh[0]), int.Parse(wh[1]));
 		}
 		PlayerPrefs.FilePath = Environment.GetEnvironmentVariable("PREFS");
+		string seed = Environment.GetEnvironmentVariable("SEED");
+		if (!string.IsNullOrEmpty(seed)) UnityEngine.Random.InitState(int.Parse(seed));
 		Scenes.Register();
 		Run("load " + (args.Length > 0 ? args[0] : "menu"));
 		string line;

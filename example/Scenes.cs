@@ -57,11 +57,14 @@ public static partial class Scenes
 
 	public static AudioClip Clip(string name) { return new AudioClip(name); }
 
+	/// <summary>The last level, in every scene.</summary>
+	public const int MaxLevel = 200;
+
 	/// <summary>The managers that every scene holds; the copies that a later scene makes destroy themselves.</summary>
 	static void Persistent()
 	{
 		game_controller gc = Obj("game_controller").AddComponent<game_controller>();
-		gc.maxlevel = 200;
+		gc.maxlevel = MaxLevel;
 		gc.CapOfLife = 5;
 
 		Obj("ConfigManager").AddComponent<ConfigManager>();

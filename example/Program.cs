@@ -53,7 +53,7 @@ public static class Program
 		{
 			case "load": Host.LoadScene(w[1]); Host.Frame(); break;
 			case "wait": Host.Run(float.Parse(w[1], CultureInfo.InvariantCulture)); break;
-			case "focus": Host.Focus(true); break;
+			case "focus": Host.Focus(w.Length < 2 || bool.Parse(w[1])); break;
 			case "tap": Tap(w); break;
 			case "set": Set(w); break;
 			case "touch": Host.Touch(Num(w[1]), Num(w[2])); break;

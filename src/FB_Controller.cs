@@ -176,13 +176,19 @@ public class FB_Controller : MonoBehaviour {
 	
 		/// <summary>
 		/// Each invitable friend is added to both lists and to the invite panel, and CountInvite
-		/// gates sending invites; repeated logins append again because nothing is cleared.
+		/// gates sending invites; a repeated login clears them first, so no friend is listed twice.
 		/// </summary>
 		void IdFriendsCallback(IGraphResult result) {
 				if (result.Error == null) {
 						var dict = Util.DeserializeScores(result.RawResult);
 						if (MenuManager.instance != null) {
 								MenuManager.instance.LoginCallback (true);
+						}
+						listIdFriends.Clear();
+						listIdchoose.Clear();
+						CountInvite = 0;
+						foreach (Transform row in invitePanel.GetComponent<invitePop>().list) {
+								Destroy(row.gameObject);
 						}
 					
 						foreach (object dictvalue  in dict) {
@@ -382,12 +388,17 @@ public class FB_Controller : MonoBehaviour {
 					Application.OpenURL("https://www.facebook.com/studio.example");
 	}
 		public void JoinGroup(){
-				// If the app link opens the Facebook app, the game loses focus and the frame time
-				// jumps past one second; if not, the web group page opens instead.
-				float starttime = Time.timeSinceLevelLoad;
+				// If the app link opens the Facebook app, the game loses focus and the web group
+				// page is not opened; if the game keeps it for one second, the web page opens instead.
 				Application.OpenURL("fb://group/YOUR_GROUP_ID");
-				if (Time.timeSinceLevelLoad-starttime <=1f) {
+				Invoke("OpenGroupPage", 1f);
+		}
+		void OpenGroupPage(){
 					Application.OpenURL("https://www.facebook.com/groups/YOUR_GROUP_ID");
+		}
+		void OnApplicationFocus(bool focus){
+				if (!focus) {
+					CancelInvoke("OpenGroupPage");
 				}
 		}
 		/*GameSparks*/

@@ -839,13 +839,20 @@ public class MenuManager : MonoBehaviour
     public void JoinGroup()
     {
 
-        // If the app link does not open, the frame time barely changes and the web page opens
-        // instead. When the app does open, the game pauses, so more than one second passes.
-        float t = Time.timeSinceLevelLoad;
+        // If the app link opens the Facebook app, the game loses the focus and the web page is
+        // not opened; if the game keeps the focus for one second, the web page opens instead.
         Application.OpenURL("fb://group/100000000000001");
-        if (Time.timeSinceLevelLoad - t <= 1.0f)
+        Invoke("OpenGroupPage", 1.0f);
+    }
+    void OpenGroupPage()
+    {
+        Application.OpenURL("https://www.facebook.com/groups/100000000000001");
+    }
+    void OnApplicationFocus(bool focus)
+    {
+        if (!focus)
         {
-            Application.OpenURL("https://www.facebook.com/groups/100000000000001");
+            CancelInvoke("OpenGroupPage");
         }
     }
     public void Rate()

@@ -258,7 +258,7 @@ public class game_controller : MonoBehaviour {
 	}
 
 	public void turnonSound(){
-		AudioListener.volume=100;
+		AudioListener.volume=1;
 	}
 
 	/// <summary>

@@ -112,14 +112,14 @@ public class multi_controller : MonoBehaviour
 	void CheckGame()
 	{
 		Screen.sleepTimeout = SleepTimeout.NeverSleep;
+		// Unless OffLoading cancels it first, the network popup appears after 10 seconds of
+		// loading.
+		Invoke("ShowPopNetwork", 10);
 		if (CC_Remote.current.CommingSoon)
 		{
 			PopComming.SetActive(true);
 			OffLoading();
 		}
-		// Unless OffLoading cancels it first, the network popup appears after 10 seconds of
-		// loading.
-		Invoke("ShowPopNetwork", 10);
 		GameStatus = GameState.BlockedGame;
 		GetMyInfo();
 	}
@@ -637,11 +637,21 @@ public class multi_controller : MonoBehaviour
 
 	public void JoinGroup()
 	{
-		float time = Time.timeSinceLevelLoad;
+		// The web group page opens only if the app link leaves the game the focus for one second.
 		Application.OpenURL("fb://group/000000000000000");
-		if (Time.timeSinceLevelLoad - time <= 1)
+		Invoke("OpenGroupPage", 1);
+	}
+
+	void OpenGroupPage()
+	{
+		Application.OpenURL("https://www.facebook.com/groups/000000000000000");
+	}
+
+	void OnApplicationFocus(bool focus)
+	{
+		if (!focus)
 		{
-			Application.OpenURL("https://www.facebook.com/groups/000000000000000");
+			CancelInvoke("OpenGroupPage");
 		}
 	}
 
@@ -1047,6 +1057,7 @@ public class multi_controller : MonoBehaviour
 	{
 		SoundBase.Instance.stopmusic();
 		CancelInvoke("preOverSound");
+		CancelInvoke("GameOver");
 		MyGameSTT.SetNormal();
 		EnemyGameSTT.SetNormal();
 		numMatch++;

@@ -9,13 +9,14 @@ public class tabs_controller : MonoBehaviour {
 	}
 
     /// <summary>
-    /// An id of -1 closes all tabs after 0.5 s. Any other id shows that panel and sets each
-    /// button's on/off pair in the same loop.
+    /// An id of -1 closes all tabs after 0.5 s. Any other id cancels a pending close, shows that
+    /// panel and sets each button's on/off pair in the same loop.
     /// </summary>
     public void changTab(int id){
 		if(id==-1)
 			Invoke ("delay",0.5f);
 		else {
+			CancelInvoke ("delay");
 			int numbObj=btn_group.transform.childCount;
 			if(isPnHudMap){
 				// On the map HUD the last two buttons are not tabs, so they are excluded.

@@ -87,7 +87,7 @@ public class CoreTests : GameTest
 		GC.turnoffSound();
 		Assert.Equal(0, AudioListener.volume);
 		GC.turnonSound();
-		Assert.Equal(100, AudioListener.volume);
+		Assert.Equal(1, AudioListener.volume);
 	}
 
 	[Fact]

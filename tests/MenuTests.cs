@@ -18,10 +18,25 @@ public class MenuTests : GameTest
 		Load("menu");
 		Do("tap MenuManager MenuManager.Rate");
 		Do("tap MenuManager MenuManager.JoinGroup");
+		Host.Run(1.1f);
 		Do("tap game_controller game_controller.OpenURL");
 		string store = "https://play.google.com/store/apps/details?id=com.example.bubble";
 		Assert.Equal(new[] { store, "fb://group/100000000000001", "https://www.facebook.com/groups/100000000000001", store },
 			Application.OpenedURLs);
+	}
+
+	[Theory]
+	[InlineData("menu", "MenuManager MenuManager", "100000000000001")]
+	[InlineData("map", "FB_Controller FB_Controller", "YOUR_GROUP_ID")]
+	[InlineData("multi_game", "multi_controller multi_controller", "000000000000000")]
+	public void J5_NoGroupWebPageWhenTheFacebookAppTakesTheFocus(string scene, string tap, string group)
+	{
+		Load(scene);
+		Do("tap " + tap + ".JoinGroup");
+		Host.Frame();
+		Host.Focus(false);
+		Host.Run(1.1f);
+		Assert.Equal(new[] { "fb://group/" + group }, Application.OpenedURLs);
 	}
 
 	[Fact]

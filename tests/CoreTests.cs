@@ -6,7 +6,7 @@ using Xunit;
 public class CoreTests : GameTest
 {
 	[Fact]
-	public void J1_FirstLaunchGrantsOnceAndProgressSurvivesARestart()
+	public void FirstLaunchGrantsOnceAndProgressSurvivesARestart()
 	{
 		string file = Path.GetTempFileName();
 		try
@@ -36,7 +36,7 @@ public class CoreTests : GameTest
 	}
 
 	[Fact]
-	public void J1_LivesCapAndLevelCounts()
+	public void LivesCapAndLevelCounts()
 	{
 		Load("menu");
 		GC.AddLife(3);
@@ -62,7 +62,7 @@ public class CoreTests : GameTest
 	}
 
 	[Fact]
-	public void J2_LoadRequestDuringALoadIsIgnoredAndTheLevelCostsALife()
+	public void LoadRequestDuringALoadIsIgnoredAndTheLevelCostsALife()
 	{
 		Load("menu");
 		GC.LoadScene("map");
@@ -78,7 +78,7 @@ public class CoreTests : GameTest
 	}
 
 	[Fact]
-	public void J3_StoredSoundSwitchesAndVolume()
+	public void StoredSoundSwitchesAndVolume()
 	{
 		PlayerPrefs.SetInt("Sound", -1);
 		Load("map");
@@ -91,7 +91,7 @@ public class CoreTests : GameTest
 	}
 
 	[Fact]
-	public void J7_NewDayResetsAdClicksAndPlayTimeIsKept()
+	public void NewDayResetsAdClicksAndPlayTimeIsKept()
 	{
 		PlayerPrefs.SetInt("lastday", DateTime.Now.DayOfYear % 365 + 1);
 		PlayerPrefs.SetInt("NumclickAd", 4);
@@ -110,7 +110,7 @@ public class CoreTests : GameTest
 	}
 
 	[Fact]
-	public void J39_IndexerAddsAnUnknownKeyButThePairCheckDoesNot()
+	public void IndexerAddsAnUnknownKeyButThePairCheckDoesNot()
 	{
 		MultiKeyDictionary<string, int, string> d = new MultiKeyDictionary<string, int, string>();
 		Assert.False(d.ContainsKey("a", 1));
@@ -123,7 +123,7 @@ public class CoreTests : GameTest
 	}
 
 	[Fact]
-	public void J40_PlacementText()
+	public void PlacementText()
 	{
 		Assert.Equal("p : coins : 5", new IronSourcePlacement("p", "coins", 5).ToString());
 		Assert.Equal("rewardedvideo", IronSourceAdUnits.REWARDED_VIDEO);

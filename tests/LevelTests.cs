@@ -16,7 +16,7 @@ public class LevelTests : GameTest
 	static Transform Pointer { get { return Find("pointer").transform; } }
 
 	[Fact]
-	public void J27_TutorialTapOnLevel2SwapsTheBalls()
+	public void TutorialTapOnLevel2SwapsTheBalls()
 	{
 		Level(2);
 		Assert.True(Find("Tutorial").activeSelf);
@@ -39,7 +39,7 @@ public class LevelTests : GameTest
 	[InlineData(10, "1")]
 	[InlineData(11, "2")]
 	[InlineData(20, "2")]
-	public void J28_BackgroundSpriteFollowsTheLevel(int level, string sprite)
+	public void BackgroundSpriteFollowsTheLevel(int level, string sprite)
 	{
 		Level(level);
 		Assert.Equal(sprite, Get<Image>("background").sprite.name);
@@ -50,7 +50,7 @@ public class LevelTests : GameTest
 	[InlineData(1600, 0.75f, -138f)]
 	[InlineData(1728, 0.85f, -150f)]
 	[InlineData(1920, 1f, -150f)]
-	public void J20_GemShopLayoutFollowsTheScreenShape(int height, float scale, float y)
+	public void GemShopLayoutFollowsTheScreenShape(int height, float scale, float y)
 	{
 		Host.SetScreen(1080, height);
 		Load("game");
@@ -60,7 +60,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void J21_ReadyGoSoundsAndClosesIntoTheTutorialState()
+	public void ReadyGoSoundsAndClosesIntoTheTutorialState()
 	{
 		Load("game");
 		Assert.Equal(SoundBase.Instance.popup[0], SoundBase.Instance.GetComponent<AudioSource>().lastPlayed);

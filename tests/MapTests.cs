@@ -35,7 +35,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void J18_SharingFromTheMapCountsTheShareAndGivesTheDailyGiftOnce()
+	public void SharingFromTheMapCountsTheShareAndGivesTheDailyGiftOnce()
 	{
 		Load("map");
 		Login();
@@ -51,7 +51,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void J18_ShareLogsInFirstCountsNoCancelledShareAndGivesTheGiftAgainNextDay()
+	public void ShareLogsInFirstCountsNoCancelledShareAndGivesTheGiftAgainNextDay()
 	{
 		Load("map");
 		Do("fbuser me");
@@ -70,7 +70,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void J20_MapPanelsShrinkOnA4To3Screen()
+	public void MapPanelsShrinkOnA4To3Screen()
 	{
 		Host.SetScreen(1536, 2048);
 		Load("map");
@@ -85,7 +85,7 @@ public class MapTests : GameTest
 	[InlineData(1280, 1920, 0.9f, 0.9f, 0.75f)]
 	[InlineData(1200, 1920, 0.9f, 1f, 0.85f)]
 	[InlineData(1080, 1920, 1f, 1f, 1f)]
-	public void J20_OtherShapesScaleTheirPanelsOrKeepTheAuthoredLayout(int w, int h, float mission, float buttons, float shop)
+	public void OtherShapesScaleTheirPanelsOrKeepTheAuthoredLayout(int w, int h, float mission, float buttons, float shop)
 	{
 		Host.SetScreen(w, h);
 		Load("map");
@@ -95,7 +95,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void J22_LoginFillsInvitesAvatarAndLeaderboardAndLogoutRestoresTheMap()
+	public void LoginFillsInvitesAvatarAndLeaderboardAndLogoutRestoresTheMap()
 	{
 		Load("map");
 		Do(Friends);
@@ -121,7 +121,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void J22_AMapOpenedWhileLoggedInFillsInWithoutAGiftOrReload()
+	public void AMapOpenedWhileLoggedInFillsInWithoutAGiftOrReload()
 	{
 		Load("map");
 		Do("board Ann f1 30");
@@ -139,7 +139,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void J22_CancelledLoginKeepsTheLoginButtonAndALaterLoginPaysOnce()
+	public void CancelledLoginKeepsTheLoginButtonAndALaterLoginPaysOnce()
 	{
 		Load("map");
 		Tap("setInit");
@@ -156,7 +156,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void J23_ASentInviteGives200Gems()
+	public void ASentInviteGives200Gems()
 	{
 		Load("map");
 		Do(Friends);
@@ -167,7 +167,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void J23_CancelledFailedOrFriendlessInvitesGiveNothing()
+	public void CancelledFailedOrFriendlessInvitesGiveNothing()
 	{
 		Load("map");
 		Do(Friends);
@@ -186,7 +186,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void J24_FriendScoresPostOwnLevelPlaceMarkersAndShowTheTopThree()
+	public void FriendScoresPostOwnLevelPlaceMarkersAndShowTheTopThree()
 	{
 		PlayerPrefs.SetInt("OpenLevel", 12);
 		Load("map");
@@ -204,7 +204,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void J24_EachFriendGetsOneMarkerOnThePageOfItsLevel()
+	public void EachFriendGetsOneMarkerOnThePageOfItsLevel()
 	{
 		Load("map");
 		Login();
@@ -216,7 +216,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void J24_AHigherServerLevelFillsThePlayedLevelsAndGates()
+	public void AHigherServerLevelFillsThePlayedLevelsAndGates()
 	{
 		PlayerPrefs.SetInt("OpenLevel", 3);
 		PlayerPrefs.SetInt("Score0", 500);
@@ -232,7 +232,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void J25_BackendLeaderboardPostsSyncsAndReloadsTheMapAfterAnExplicitLogin()
+	public void BackendLeaderboardPostsSyncsAndReloadsTheMapAfterAnExplicitLogin()
 	{
 		for (int i = 0; i < 5; i++) PlayerPrefs.SetInt("Score" + i, 100);
 		PlayerPrefs.SetInt("OpenLevel", 5);
@@ -256,7 +256,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void J25_ALowerBackendLevelIsPostedAgainAndAKeptSessionSyncsWithoutReload()
+	public void ALowerBackendLevelIsPostedAgainAndAKeptSessionSyncsWithoutReload()
 	{
 		for (int i = 0; i < 5; i++) PlayerPrefs.SetInt("Score" + i, 100);
 		PlayerPrefs.SetInt("OpenLevel", 10);
@@ -277,7 +277,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void J25_APostedLevelRaisesThePlayersLeaderboardEntry()
+	public void APostedLevelRaisesThePlayersLeaderboardEntry()
 	{
 		for (int i = 0; i < 12; i++) PlayerPrefs.SetInt("Score" + i, 100);
 		PlayerPrefs.SetInt("OpenLevel", 12);
@@ -290,7 +290,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void J26_MapShowsTheMarkerGateStarsAndBrokenGatesAndJumpsToAGate()
+	public void MapShowsTheMarkerGateStarsAndBrokenGatesAndJumpsToAGate()
 	{
 		for (int i = 0; i < 25; i++) PlayerPrefs.SetInt("Score" + i, 100);
 		for (int i = 11; i <= 20; i++) PlayerPrefs.SetInt(string.Format("Level.{0:000}.StarsCount", i), 2);
@@ -311,7 +311,7 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void J26_ABreakingGateEndsBrokenAfterItsAnimation()
+	public void ABreakingGateEndsBrokenAfterItsAnimation()
 	{
 		Load("map");
 		Get<gate>("gate (1)").break_gate();

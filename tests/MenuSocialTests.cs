@@ -19,7 +19,7 @@ public class MenuSocialTests : GameTest
 	}
 
 	[Fact]
-	public void J4_AnalyticsEventsAreLogged()
+	public void AnalyticsEventsAreLogged()
 	{
 		Load("menu");
 		Do("tap EventFB EventFB.LogEvent menu_open");
@@ -29,7 +29,7 @@ public class MenuSocialTests : GameTest
 	}
 
 	[Fact]
-	public void J8_AWatchedVideoStartsTheCountdownAndTheButtonIsReadyAgainAfterFreqTime()
+	public void AWatchedVideoStartsTheCountdownAndTheButtonIsReadyAgainAfterFreqTime()
 	{
 		Load("menu");
 		Do("tap MenuManager MenuManager.SelectBanner 0");
@@ -59,7 +59,7 @@ public class MenuSocialTests : GameTest
 	[InlineData(1, 0, "reward_shop", 60)]
 	[InlineData(2, 0, "reward_shop", 15)]
 	[InlineData(1, 1, "reward_liveShop", 20)]
-	public void J8_TheCooldownFollowsTheUserGroup(int user, int tab, string key, int minutes)
+	public void TheCooldownFollowsTheUserGroup(int user, int tab, string key, int minutes)
 	{
 		PlayerPrefs.SetInt("UserId", user);
 		Load("menu");
@@ -70,7 +70,7 @@ public class MenuSocialTests : GameTest
 	}
 
 	[Fact]
-	public void J8_TheHiddenVariantWaitsUnseenAndTheWinPopButtonHidesWithoutACooldown()
+	public void TheHiddenVariantWaitsUnseenAndTheWinPopButtonHidesWithoutACooldown()
 	{
 		Load("menu");
 		Do("tap MenuManager MenuManager.PaytoLukyWheel");
@@ -95,7 +95,7 @@ public class MenuSocialTests : GameTest
 	}
 
 	[Fact]
-	public void J17_LoginGivesGemsPostsScoresShowsTheAvatarAndClosesTheConnectPage()
+	public void LoginGivesGemsPostsScoresShowsTheAvatarAndClosesTheConnectPage()
 	{
 		Load("menu");
 		Do("tap MenuManager MenuManager.SelectBanner 7");
@@ -118,7 +118,7 @@ public class MenuSocialTests : GameTest
 	}
 
 	[Fact]
-	public void J17_TheMenuShowsTheFacebookPictureAfterALoginAndWhenOpenedAgain()
+	public void TheMenuShowsTheFacebookPictureAfterALoginAndWhenOpenedAgain()
 	{
 		Load("menu");
 		Login();
@@ -129,7 +129,7 @@ public class MenuSocialTests : GameTest
 	}
 
 	[Fact]
-	public void J17_FBobjHidesOnceConnectedUntilALogout()
+	public void FBobjHidesOnceConnectedUntilALogout()
 	{
 		PlayerPrefs.SetInt("flagFB", 1);
 		Load("menu");
@@ -140,7 +140,7 @@ public class MenuSocialTests : GameTest
 	}
 
 	[Fact]
-	public void J17_The400GemsComeOnlyOnceAcrossLogoutAndLogin()
+	public void The400GemsComeOnlyOnceAcrossLogoutAndLogin()
 	{
 		Load("menu");
 		Login();
@@ -157,7 +157,7 @@ public class MenuSocialTests : GameTest
 	}
 
 	[Fact]
-	public void J17_ACancelledLoginChangesNothing()
+	public void ACancelledLoginChangesNothing()
 	{
 		Load("menu");
 		Do("tap btn_login facebookingame.setInit");
@@ -171,7 +171,7 @@ public class MenuSocialTests : GameTest
 	}
 
 	[Fact]
-	public void J17_AFailedBackendConnectIsTriedAtMostFiveTimes()
+	public void AFailedBackendConnectIsTriedAtMostFiveTimes()
 	{
 		Load("menu");
 		Backend.HostOffline = true;
@@ -185,7 +185,7 @@ public class MenuSocialTests : GameTest
 	}
 
 	[Fact]
-	public void J18_SharesCountTowardTheShareMissionsWithANotice()
+	public void SharesCountTowardTheShareMissionsWithANotice()
 	{
 		Load("menu");
 		Login();
@@ -208,7 +208,7 @@ public class MenuSocialTests : GameTest
 	}
 
 	[Fact]
-	public void J18_ASharePromptsALoginFirstAndACancelledShareDoesNotCount()
+	public void ASharePromptsALoginFirstAndACancelledShareDoesNotCount()
 	{
 		Load("menu");
 		Do("fbuser 1001");
@@ -222,7 +222,7 @@ public class MenuSocialTests : GameTest
 	}
 
 	[Fact]
-	public void J19_AnOpenMissionIsClaimedAndAllClaimedShowsTheGift()
+	public void AnOpenMissionIsClaimedAndAllClaimedShowsTheGift()
 	{
 		PlayerPrefs.SetInt("NEWDAY", DateTime.Now.DayOfYear);
 		PlayerPrefs.SetInt("DailyReward_1_IsReveal", 1);
@@ -255,7 +255,7 @@ public class MenuSocialTests : GameTest
 	}
 
 	[Fact]
-	public void J19_AClaimIsKeptAndNotOfferedAgain()
+	public void AClaimIsKeptAndNotOfferedAgain()
 	{
 		PlayerPrefs.SetInt("NEWDAY", DateTime.Now.DayOfYear);
 		PlayerPrefs.SetInt("DailyReward_1_IsReveal", 1);

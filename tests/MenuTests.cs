@@ -13,7 +13,7 @@ public class MenuTests : GameTest
 	static MenuManager MM { get { return MenuManager.instance; } }
 
 	[Fact]
-	public void J5_RateGroupAndStoreLinksOpen()
+	public void RateGroupAndStoreLinksOpen()
 	{
 		Load("menu");
 		Do("tap MenuManager MenuManager.Rate");
@@ -29,7 +29,7 @@ public class MenuTests : GameTest
 	[InlineData("menu", "MenuManager MenuManager", "100000000000001")]
 	[InlineData("map", "FB_Controller FB_Controller", "YOUR_GROUP_ID")]
 	[InlineData("multi_game", "multi_controller multi_controller", "000000000000000")]
-	public void J5_NoGroupWebPageWhenTheFacebookAppTakesTheFocus(string scene, string tap, string group)
+	public void NoGroupWebPageWhenTheFacebookAppTakesTheFocus(string scene, string tap, string group)
 	{
 		Load(scene);
 		Do("tap " + tap + ".JoinGroup");
@@ -40,7 +40,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J6_AnOlderAppGetsTheUpdatePopupAndTheMenuModeShowsItsButtons()
+	public void AnOlderAppGetsTheUpdatePopupAndTheMenuModeShowsItsButtons()
 	{
 		Application.version = "1.9";
 		Load("menu");
@@ -55,7 +55,7 @@ public class MenuTests : GameTest
 	[InlineData("1.10", "1.9")]
 	[InlineData("1.2", "1.2")]
 	[InlineData("1.2", "1.1-beta")]
-	public void J6_NoUpdatePopupForAnEqualOrNewerVersion(string app, string remote)
+	public void NoUpdatePopupForAnEqualOrNewerVersion(string app, string remote)
 	{
 		Application.version = app;
 		Load("menu");
@@ -70,7 +70,7 @@ public class MenuTests : GameTest
 	[InlineData(1, "OnlyOffline")]
 	[InlineData(-1, "OnlyMulti")]
 	[InlineData(2, null)]
-	public void J6_EachMenuModeShowsItsButtons(int mode, string shown)
+	public void EachMenuModeShowsItsButtons(int mode, string shown)
 	{
 		Load("menu");
 		CC_Remote.current.Android_GModeMenu = mode;
@@ -80,7 +80,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J9_MenuStartShowsTheSwitchesCostumesAndVersion()
+	public void MenuStartShowsTheSwitchesCostumesAndVersion()
 	{
 		PlayerPrefs.SetInt("Music", -1);
 		Load("menu");
@@ -109,7 +109,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J9_ANewDayResetsTheDailyMissionsAndTheSameDayKeepsThem()
+	public void ANewDayResetsTheDailyMissionsAndTheSameDayKeepsThem()
 	{
 		PlayerPrefs.SetInt("NEWDAY", DateTime.Now.DayOfYear % 365 + 1);
 		PlayerPrefs.SetInt("DailyReward_1_IsReveal", 1);
@@ -130,7 +130,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J9_TallScreensMoveTheCoinAndHeartAnchors()
+	public void TallScreensMoveTheCoinAndHeartAnchors()
 	{
 		Host.SetScreen(1080, 2340);
 		Load("menu");
@@ -140,7 +140,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J10_SoundAndMusicToggle()
+	public void SoundAndMusicToggle()
 	{
 		Load("menu");
 		Do("tap MenuManager MenuManager.SetSound");
@@ -163,7 +163,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J11_BoughtPacksLeaveTheRotationAndAnOpenMissionShowsTheBadge()
+	public void BoughtPacksLeaveTheRotationAndAnOpenMissionShowsTheBadge()
 	{
 		foreach (string pack in new[] { "special_0", "special_1", "special_2", "best_combo", "flagFB" })
 			PlayerPrefs.SetInt(pack, 1);
@@ -183,7 +183,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J12_OfferPagesOpenByIdAndTheArrowsSkipABoughtPack()
+	public void OfferPagesOpenByIdAndTheArrowsSkipABoughtPack()
 	{
 		Load("menu");
 		Do("tap MenuManager MenuManager.SelectBanner 0");
@@ -207,7 +207,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J12_NextAndPreviousSkipEachBoughtPackAndADoubleTapMovesOnce()
+	public void NextAndPreviousSkipEachBoughtPackAndADoubleTapMovesOnce()
 	{
 		Load("menu");
 		foreach (var (key, id) in new[] { ("special_0", 1), ("special_1", 2), ("special_2", 3), ("best_combo", 5), ("flagFB", 7) })
@@ -230,7 +230,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J13_LoadingShowsProgressUpToTheCapThenTheSceneChanges()
+	public void LoadingShowsProgressUpToTheCapThenTheSceneChanges()
 	{
 		Load("menu");
 		Do("tap MenuManager MenuManager.LoadSceneMap");
@@ -257,7 +257,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J14_PaidWheelRoundCosts250GemsElseTheNoCoinsPanel()
+	public void PaidWheelRoundCosts250GemsElseTheNoCoinsPanel()
 	{
 		Load("menu");
 		GC.Gems = 300;
@@ -273,7 +273,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J15_ASkinShopShowsTheMenuCharactersCostumeAndAnOwnedOneBecomesThePlayers()
+	public void ASkinShopShowsTheMenuCharactersCostumeAndAnOwnedOneBecomesThePlayers()
 	{
 		for (int i = 0; i < 6; i++) PlayerPrefs.SetInt("Skin_1:" + i, 1);
 		Load("menu");
@@ -288,7 +288,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J16_TestScoresArePostedToTheBackend()
+	public void TestScoresArePostedToTheBackend()
 	{
 		Load("menu");
 		Do("tap MenuManager MenuManager.PostTest");
@@ -305,7 +305,7 @@ public class MenuTests : GameTest
 	[InlineData(1728, 1.15f, 0, 273, 0, 0)]
 	[InlineData(1800, 1.15f, 0, 273, 0, 0)]
 	[InlineData(1920, 1, 0, 0, 0, 0)]
-	public void J20_MenuLayoutForEachScreenShape(int height, float bgX, float saleX, float saleY, float playX, float playY)
+	public void MenuLayoutForEachScreenShape(int height, float bgX, float saleX, float saleY, float playX, float playY)
 	{
 		Host.SetScreen(1080, height);
 		Load("menu");
@@ -316,7 +316,7 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void J21_LoadingDotsTabsBannerSoundAndButterflies()
+	public void LoadingDotsTabsBannerSoundAndButterflies()
 	{
 		Load("menu");
 		TextMeshProUGUI dots = Get<TextMeshProUGUI>("dots_text");

@@ -583,9 +583,9 @@ public class multi_controller : MonoBehaviour
 		// Converts a local hit position to a flat cell index row * Maxcolumns + column. Row comes
 		// from |y| / sizeY and column from x clamped to the grid width. Example: Maxcolumns 11,
 		// row 3, column 4 gives 37.
-		double Lx = Math.Round(Math.Abs(Lposi.y / CreateMap.Instance.sizeY));
-		double Ly = Math.Round(Math.Abs(Mathf.Clamp(Lposi.x, 0, (CreateMap.Instance.Maxcolumns - 1) * CreateMap.Instance.sizeX) / CreateMap.Instance.sizeX));
-		PathofBall.Add((int)(Lx * CreateMap.Instance.Maxcolumns + Ly));
+		double row = Math.Round(Math.Abs(Lposi.y / CreateMap.Instance.sizeY));
+		double column = Math.Round(Math.Abs(Mathf.Clamp(Lposi.x, 0, (CreateMap.Instance.Maxcolumns - 1) * CreateMap.Instance.sizeX) / CreateMap.Instance.sizeX));
+		PathofBall.Add((int)(row * CreateMap.Instance.Maxcolumns + column));
 	}
 
 	public void SetEnemyName()

@@ -794,7 +794,7 @@ public class MenuManager : MonoBehaviour
             float progress = Mathf.Clamp01(ao.progress / 0.9f);
             // Below the cap, progress is shown as is. At or above it, the text stays at the cap
             // and the bar stops filling, so a cap of 45 shows "Loading 45%".
-            if (progress < (float)configManager.rdLoadingScene / 100f)
+            if (progress < configManager.rdLoadingScene / 100f)
             {
                 txtLoading.text = "Loading " + (int)(progress * 100f) + "%";
                 imgLoadingBar.fillAmount = progress;

@@ -10,7 +10,7 @@ public class multiScreen : MonoBehaviour
    void Awake(){
        // Height/width, e.g. 1920x1080 gives about 1.78 and changes nothing, while 2048x1536 gives
        // 1.33.
-       tl = (float)Screen.height/(float)Screen.width;
+       tl = (float)Screen.height/Screen.width;
        if(tl < 1.6f){
            EnemyOBJ.transform.localScale=new Vector3(0.75f,0.75f,1);
            MyOBJ.transform.localScale=new Vector3(0.75f,0.75f,1);

@@ -1024,7 +1024,7 @@ public class multi_controller : MonoBehaviour
 			string[] cols = row.Split(new[] {" "}, StringSplitOptions.RemoveEmptyEntries);
 			for (int i = 0; i < cols.Length; i++)
 			{
-				CreateBall.Map.Add(int.Parse(cols[i].ToString()));
+				CreateBall.Map.Add(int.Parse(cols[i]));
 			}
 		}
 		// The 5-second delay gives the VS screen time to show before the board is built.
@@ -1040,7 +1040,7 @@ public class multi_controller : MonoBehaviour
 			string[] cols = row.Split(new[] {" "}, StringSplitOptions.RemoveEmptyEntries);
 			for (int i = 0; i < cols.Length; i++)
 			{
-				EnemyMap.Add(int.Parse(cols[i].ToString()));
+				EnemyMap.Add(int.Parse(cols[i]));
 			}
 		}
 		EnemyGameSTT.SetNormal();

@@ -18,7 +18,7 @@ public class line_hind : MonoBehaviour {
     /// created once in Start and only shown, hidden or moved after that.
     /// </summary>
     private GameObject[] pointers = new GameObject[30];
-    private GameObject[] pointers1 = new GameObject[30];
+    private GameObject[] bouncePointers = new GameObject[30];
     public GameObject pointer;
     public GameObject boxCatapult;
 
@@ -38,7 +38,7 @@ public class line_hind : MonoBehaviour {
         foreach (var item in pointers) {
             item.GetComponent<Image>().enabled = false;
         }
-         foreach (var item in pointers1) {
+         foreach (var item in bouncePointers) {
             item.GetComponent<Image>().enabled = false;
         }
     }
@@ -76,12 +76,12 @@ public class line_hind : MonoBehaviour {
         // Dots are spaced 1/3 unit apart. Thirty dots reach 29/3 ≈ 9.67 units, so the 10-unit
         // straight aim uses every dot.
         for (int i  = 0; i < pointers.Length; i++) {
-            Vector2 vector1 = waypoints[1] - waypoints[0];
-            vector1 = vector1.normalized;
-            float f1 = i / 3.0f;
-            if(f1 < (waypoints[1] - waypoints[0]).magnitude) { 
+            Vector2 direction = waypoints[1] - waypoints[0];
+            direction = direction.normalized;
+            float distance = i / 3.0f;
+            if(distance < (waypoints[1] - waypoints[0]).magnitude) { 
                 pointers[i].GetComponent<Image>().enabled = true;
-                pointers[i].transform.position = (waypoints[0] + f1 * vector1);
+                pointers[i].transform.position = (waypoints[0] + distance * direction);
                 pointers[i].GetComponent<Image>().color = col;
                 pointers[i].GetComponent<line_point>().startPoint = pointers[i].transform.position;
                 pointers[i].GetComponent<line_point>().nextPoint = pointers[i].transform.position;
@@ -96,18 +96,18 @@ public class line_hind : MonoBehaviour {
 
            // Only the first lenght (3) bounce dots are placed, covering at most 2/3 unit.
            for (int i  = 0; i < lenght; i++) {
-                Vector2 vector2 = waypoints[2] - waypoints[1];
-                vector2 = vector2.normalized;
-                float f2 = i / 3.0f;
+                Vector2 bounceDirection = waypoints[2] - waypoints[1];
+                bounceDirection = bounceDirection.normalized;
+                float distance = i / 3.0f;
                 // A zero-length bounce segment (waypoints[1] == waypoints[2]) places no dots.
-                if (f2 < (waypoints[2] - waypoints[1]).magnitude) {
-                    pointers1[i].GetComponent<Image>().enabled = true;
-                    pointers1[i].transform.position = (waypoints[1] + f2 * vector2);
-                    pointers1[i].GetComponent<Image>().color = col;
-                    pointers1[i].GetComponent<line_point>().startPoint = pointers1[i].transform.position;
-                    pointers1[i].GetComponent<line_point>().nextPoint = pointers1[i].transform.position;
+                if (distance < (waypoints[2] - waypoints[1]).magnitude) {
+                    bouncePointers[i].GetComponent<Image>().enabled = true;
+                    bouncePointers[i].transform.position = (waypoints[1] + distance * bounceDirection);
+                    bouncePointers[i].GetComponent<Image>().color = col;
+                    bouncePointers[i].GetComponent<line_point>().startPoint = bouncePointers[i].transform.position;
+                    bouncePointers[i].GetComponent<line_point>().nextPoint = bouncePointers[i].transform.position;
                     if (i > 0) {
-                        pointers1[i - 1].GetComponent<line_point>().nextPoint = pointers1[i].transform.position;
+                        bouncePointers[i - 1].GetComponent<line_point>().nextPoint = bouncePointers[i].transform.position;
                     }
                 }
             } 
@@ -120,10 +120,10 @@ public class line_hind : MonoBehaviour {
             pointers[i].transform.SetParent(this.transform);
             pointers[i].transform.localScale = Vector3.one;
         }
-        for (int i = 0; i < pointers1.Length; i++) {
-            pointers1[i] = Instantiate(pointer, this.transform.position, this.transform.rotation);
-            pointers1[i].transform.SetParent(this.transform);
-            pointers1[i].transform.localScale = Vector2.one;
+        for (int i = 0; i < bouncePointers.Length; i++) {
+            bouncePointers[i] = Instantiate(pointer, this.transform.position, this.transform.rotation);
+            bouncePointers[i].transform.SetParent(this.transform);
+            bouncePointers[i].transform.localScale = Vector2.one;
         }
     }
    
@@ -159,38 +159,38 @@ public class line_hind : MonoBehaviour {
             // If the cast hits nothing, the waypoints keep last frame's values.
             RaycastHit2D[] hits =  Physics2D.LinecastAll(waypoints[0], waypoints[0] + ((Vector2) mousePos - waypoints[0]).normalized * 15);
             foreach (var item in hits) {
-                Vector2 aimDir = item.point;
+                Vector2 hitPoint = item.point;
 
-                line.SetPosition(1, aimDir);
+                line.SetPosition(1, hitPoint);
                         
                     if(item.collider.gameObject.tag.Contains("reaction")) {
-                    waypoints[1] = aimDir;
-                    waypoints[2] = aimDir;
+                    waypoints[1] = hitPoint;
+                    waypoints[2] = hitPoint;
                     line.SetPosition(1, mousePos);
                     // Reflects the 15-unit aim around the wall normal. The bounce ends at the
                     // first Ball hit, or otherwise at the last hit. With no hits it stays at the
                     // wall point, so no bounce dots appear.
-                    RaycastHit2D[] hit1 =  Physics2D.LinecastAll(aimDir, aimDir + Vector2.Reflect(((Vector2) mousePos - waypoints[0]).normalized*15, item.normal));
-                    foreach (var item1 in hit1)
+                    RaycastHit2D[] bounceHits =  Physics2D.LinecastAll(hitPoint, hitPoint + Vector2.Reflect(((Vector2) mousePos - waypoints[0]).normalized*15, item.normal));
+                    foreach (var bounceHit in bounceHits)
                     {
-                            if(item1.collider.gameObject.layer == LayerMask.NameToLayer("Ball")) {
-                            waypoints[2] = item1.point;
+                            if(bounceHit.collider.gameObject.layer == LayerMask.NameToLayer("Ball")) {
+                            waypoints[2] = bounceHit.point;
                             line.SetPosition(1, waypoints[2]);
                             break;
                             } else {
-                                waypoints[2] = item1.point;
+                                waypoints[2] = bounceHit.point;
                                 line.SetPosition(1, waypoints[2]);
                             }
                     }
                     break;
                 }
                 if(item.collider.gameObject.layer == LayerMask.NameToLayer("Ball")) {
-                    line.SetPosition(1, aimDir);
-                    waypoints[1] = aimDir;
-                    waypoints[2] = aimDir;
-                    Vector2 vector2 = waypoints[2] - waypoints[1];
-                    vector2 = vector2.normalized;
-                    line.SetPosition(1, waypoints[1] + 0.1f * vector2);
+                    line.SetPosition(1, hitPoint);
+                    waypoints[1] = hitPoint;
+                    waypoints[2] = hitPoint;
+                    Vector2 bounceDirection = waypoints[2] - waypoints[1];
+                    bounceDirection = bounceDirection.normalized;
+                    line.SetPosition(1, waypoints[1] + 0.1f * bounceDirection);
                     break;    
                 } else {
                     // Any other hit sets a straight 10-unit path and the loop continues to the
